@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ScreenShake : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}
