@@ -196,6 +196,7 @@ public class BuildingController : MonoBehaviour
     private void HidePreview()
     {
         isPreviewing = false;
+        selectedBuildingBlock = BuildingBlock.None;
         buildingPreview.gameObject.SetActive(false);
     }
 

@@ -127,12 +127,12 @@ public class GameManager : MonoBehaviour
         teamOneFacton = SessionConfiguration.Instance.characters[0].Faction;
         teamTwoFaction = SessionConfiguration.Instance.characters[2].Faction;
 
-        if (autoStartGame)
-            StartGame();
-
         // try and find instance to music manager
         if (musicManager == null)
             musicManager = FindObjectOfType<MusicManager>();
+
+        if (autoStartGame)
+            StartGame();
     }
 
     /// <summary>
