@@ -442,7 +442,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public Collider collider;
     }
 
     public struct LayerMask
@@ -476,7 +475,7 @@ namespace UnityEngine
                 {
                     maxDistance = distance;
                     found = true;
-                    hitInfo = new RaycastHit { point = origin + direction * distance, collider = box };
+                    hitInfo = new RaycastHit { point = origin + direction * distance };
                 }
             return found;
         }
