@@ -68,10 +68,10 @@ public static class Scenes
     private static void BuildGame()
     {
         Program.Say("scene Game loaded");
-        var ground = Make("Ground", new Vector3(0f, -0.5f, 0f));
+        var ground = Make("Ground", new Vector3(0f, -0.5f, 0f), null, "Ground");
         ground.layer = LayerMask.NameToLayer("Placeable");
         Add<BoxCollider>(ground, ("size", new Vector3(20f, 1f, 20f)));
-        Add<VFXTrigger>(ground, ("vfx", ground.AddComponent<ParticleSystem>()));
+        Add<VFXTrigger>(ground, ("vfxTag", "Berry"), ("vfx", ground.AddComponent<ParticleSystem>()));
         Add<Tex_scrolling>(Make("Background", new Vector3(0f, 5f, 12f))).gameObject.AddComponent<Renderer>();
 
         var rain = Add<BerryRain>(Make("BerryRain", new Vector3(0f, 6f, 0f)), ("spawnRange", new Vector3(4f, 1f, 4f)), ("berryPrefab", berryPrefab));
@@ -126,7 +126,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The berry prefab, falling as the rain drops it; a splash effect on contact and sounds on destroy and on a player.
+    /// The berry prefab, falling as the rain drops it; a splash effect on the ground and sounds on destroy and on a player.
     /// </summary>
     private static GameObject BuildBerry()
     {
@@ -139,7 +139,7 @@ public static class Scenes
         Add<PlaySFX>(berry, ("playOnCollisionEnter", true), ("tag", "Player"), ("playEvent", "event:/SFX/Hit"));
         var controller = berry.AddComponent<BerryController>();
         ((UnityEvent)Field(controller, "onDestroy").GetValue(controller)).AddListener(sound.PlaySound);
-        Add<VFXTrigger>(berry, ("berryCheck", true), ("vfx", splash.AddComponent<ParticleSystem>()));
+        Add<VFXTrigger>(berry, ("vfxTag", "Ground"), ("berryCheck", true), ("vfx", splash.AddComponent<ParticleSystem>()));
         return berry;
     }
 

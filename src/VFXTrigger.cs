@@ -21,6 +21,8 @@ public class VFXTrigger : MonoBehaviour
     /// <param name="collision"></param>
     void OnCollisionEnter(Collision collision)
     {
+        if (!collision.gameObject.CompareTag(vfxTag))
+            return;
         if (berryCheck)
         {
             Instantiate(vfx, this.transform.position, Quaternion.identity);

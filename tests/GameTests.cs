@@ -142,9 +142,13 @@ public class GameTests
     }
 
     [Fact]
-    public void ACollisionSpawnsASplashThatIsGoneAfterItsTimeAndTheBackgroundScrolls()
+    public void AGroundCollisionSpawnsASplashThatIsGoneAfterItsTimeAndTheBackgroundScrolls()
     {
         StartMatch();
+        Object.FindObjectsOfType<BerryController>().Last().transform.position = Player(2).transform.position;
+        Play("0.25 0 Jump 0");
+        Assert.DoesNotContain(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "Splash(Clone)");
+
         Object.FindObjectsOfType<BerryController>().First().transform.position += new Vector3(0f, -0.15f, 0f);
         Play("0.3 0 Jump 0");
         var splash = Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "Splash(Clone)");
