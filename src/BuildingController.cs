@@ -56,7 +56,7 @@ public class BuildingController : MonoBehaviour
     /// <summary>
     /// Mesh filter of the building preview.
     /// </summary>
-    private MeshFilter buildingPreviewMeshFiler;
+    private MeshFilter buildingPreviewMeshFilter;
 
     /// <summary>
     /// Instance of the rewired player.
@@ -120,7 +120,7 @@ public class BuildingController : MonoBehaviour
         player = ReInput.players.GetPlayer(playerID);
         buildingPreview.Camera = controller.Camera;
         buildingPreview.PlayerTransform = transform;
-        this.buildingPreviewMeshFiler = buildingPreview.GetComponent<MeshFilter>();
+        this.buildingPreviewMeshFilter = buildingPreview.GetComponent<MeshFilter>();
         gameManager.GameStateChanged += OnGameStateChanged;
     }
 
@@ -212,13 +212,13 @@ public class BuildingController : MonoBehaviour
 
         if (selectedBuildingBlock == BuildingBlock.Primary)
         {
-            buildingPreviewMeshFiler.mesh = primaryBuildingBlock.GetComponent<MeshFilter>().sharedMesh;
+            buildingPreviewMeshFilter.mesh = primaryBuildingBlock.GetComponent<MeshFilter>().sharedMesh;
             buildingPreview.Rotation = primaryBuildingBlock.transform.rotation.eulerAngles;
         }
 
         if (selectedBuildingBlock == BuildingBlock.Secondary)
         {
-            buildingPreviewMeshFiler.mesh = secondaryBuildingBlock.GetComponent<MeshFilter>().sharedMesh;
+            buildingPreviewMeshFilter.mesh = secondaryBuildingBlock.GetComponent<MeshFilter>().sharedMesh;
             buildingPreview.Rotation = secondaryBuildingBlock.transform.rotation.eulerAngles;
         }
     }
@@ -243,13 +243,13 @@ public class BuildingController : MonoBehaviour
         var buildingBlock = Instantiate(productionBlock, position, Quaternion.Euler(transform.rotation.eulerAngles + productionBlock.transform.rotation.eulerAngles));
 
         canBuild = false;
-        StartCoroutine(BuildCoodown());
+        StartCoroutine(BuildCooldown());
     }
 
     /// <summary>
     /// Cooldown coroutine that delays the possibility to build by <b><see cref="buildingCooldown"/></b> seconds
     /// </summary>
-    IEnumerator BuildCoodown()
+    IEnumerator BuildCooldown()
     {
         yield return new WaitForSeconds(buildingCooldown);
         canBuild = true;

@@ -94,16 +94,16 @@ public class GameManager : MonoBehaviour
     public bool CanCollect => currentGameState == GameState.Fortress || currentGameState == GameState.KORound;
     public float BuildRoundTime => buildRoundTime;
     public float FortressRoundTime => fortressRoundTime;
-    public Faction TeamOneFacton => teamOneFacton;
+    public Faction TeamOneFaction => teamOneFaction;
     public Faction TeamTwoFaction => teamTwoFaction;
     #endregion
 
     /// <summary>
     /// The First faction (left side) of the Factionselect screen = the last faction of the game-over screen. Same applies for <see cref="teamTwoFaction"/>
     /// </summary>
-    private Faction teamOneFacton;
+    private Faction teamOneFaction;
     /// <summary>
-    /// The Second faction (right side) of the Factionselect screen = the last faction of the game-over screen. Same applies for <see cref="teamOneFacton"/>
+    /// The Second faction (right side) of the Factionselect screen = the last faction of the game-over screen. Same applies for <see cref="teamOneFaction"/>
     /// </summary>
     private Faction teamTwoFaction;
 
@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour
         teams.Add(Team.Two, new List<PlayerLogic>());
 
         // Select the factions + backgrounds for it by looking up for which character one of the team members of a faction selected.
-        teamOneFacton = SessionConfiguration.Instance.characters[0].Faction;
+        teamOneFaction = SessionConfiguration.Instance.characters[0].Faction;
         teamTwoFaction = SessionConfiguration.Instance.characters[2].Faction;
 
         // try and find instance to music manager

@@ -72,7 +72,7 @@ public class GameOverScreen : MonoBehaviour
     /// <param name="loserteam">Loser team</param>
     private void OnGameOver(Team winnerteam, Team loserteam)
     {
-        leftFactionBackground.sprite = GetFactionBackground(gameManager.TeamOneFacton);
+        leftFactionBackground.sprite = GetFactionBackground(gameManager.TeamOneFaction);
         rightFactionBackground.sprite = GetFactionBackground(gameManager.TeamTwoFaction);
 
         if (winnerteam == Team.One)
