@@ -240,7 +240,7 @@ public class BuildingController : MonoBehaviour
         else
             productionBlock = secondaryBuildingBlock;
 
-        var buildingBlock = Instantiate(productionBlock, position, Quaternion.Euler(transform.rotation.eulerAngles + productionBlock.transform.rotation.eulerAngles));
+        Instantiate(productionBlock, position, Quaternion.Euler(transform.rotation.eulerAngles + productionBlock.transform.rotation.eulerAngles));
 
         canBuild = false;
         StartCoroutine(BuildCooldown());

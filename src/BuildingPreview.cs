@@ -22,7 +22,6 @@ public class BuildingPreview : MonoBehaviour
 
     private void Update()
     {
-        var viewRay = Camera.ViewportPointToRay(Vector3.zero);
         if (Physics.Raycast(Camera.transform.position, Camera.transform.forward, out RaycastHit wallhit, 500f, placeableMask))
         {
             position = wallhit.point;

@@ -68,7 +68,7 @@ public class MusicManager: MonoBehaviour
     /// <param name="value"></param>
     public void ChangeBGMusicParameter(int value)
     {
-        instance.setParameterByID(musicParameterId, (float)value);
+        instance.setParameterByID(musicParameterId, value);
         instance.getParameterByID(musicParameterId, out musicCurrentValue);
     }
 

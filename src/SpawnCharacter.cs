@@ -50,9 +50,9 @@ public class SpawnCharacter : MonoBehaviour
         examplePlayer.CharacterCamera.Camera.rect = cameraFrames[playerId];
         examplePlayer.playerId = playerId;
 
-        var walkSpeedMultiplier = body.GetComponentInChildren<ExampleCharacterController>().MaxStableMoveSpeed *= characterclass.WalkSpeedMultiplier;
+        body.GetComponentInChildren<ExampleCharacterController>().MaxStableMoveSpeed *= characterclass.WalkSpeedMultiplier;
 
-        var building = body.GetComponentInChildren<BuildingController>().SecondaryBuildingBlock = characterclass.SpecialBlock;
+        body.GetComponentInChildren<BuildingController>().SecondaryBuildingBlock = characterclass.SpecialBlock;
     }
 
     private void OnDrawGizmos()

@@ -540,15 +540,6 @@ namespace UnityEngine
     public class Camera : Component
     {
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public float fieldOfView = 60f;
-
-        public Ray ViewportPointToRay(Vector3 position)
-        {
-            var height = 2f * MathF.Tan(fieldOfView * MathF.PI / 360f);
-            var width = height * rect.width / rect.height;
-            var direction = transform.rotation * new Vector3((position.x - 0.5f) * width, (position.y - 0.5f) * height, 1f);
-            return new Ray(transform.position, direction.normalized);
-        }
     }
 
     public class MeshFilter : Component
@@ -665,17 +656,6 @@ namespace UnityEngine
         }
 
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction;
-        }
     }
 
     public struct Color
