@@ -11,11 +11,11 @@ public class CharacterSelector : MonoBehaviour
     /// <summary>
     /// Rewired action id of the menu scroll axis.
     /// </summary>
-    private const int MenuScrollAction = 1;
+    private const int MenuScrollAction = RewiredConsts.Action.Move_Horizontal;
     /// <summary>
     /// Rewired action id of the menu action button.
     /// </summary>
-    private const int MenuActionAction = 4;
+    private const int MenuActionAction = RewiredConsts.Action.Jump;
     /// <summary>
     /// Axis value that has to be exceeded to scroll.
     /// </summary>
